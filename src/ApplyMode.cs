@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum ApplyMode
+{
+	ENTRY,
+	TICK,
+	LEAVE
+}

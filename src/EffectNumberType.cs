@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public enum EffectNumberType
+{
+	SUM,
+	MULTIPLY
+}

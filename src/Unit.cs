@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Unit : MonoBehaviour
+{
+    /// <summary>
+    /// Called with the new stun value each time the stun attribute is recalculated or reset.
+    /// </summary>
+    public void OnStun(bool active)
+    {
+    }
+
+    public void Main()
+    {
+    }
+}
