@@ -9,6 +9,7 @@ public class Unit : MonoBehaviour
     /// </summary>
     public void OnStun(bool active)
     {
+        Debugger.instance.Log(gameObject, "Stun " + active);
     }
 
     public void Main()
