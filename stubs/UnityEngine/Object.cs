@@ -49,7 +49,7 @@ namespace UnityEngine
 		/// </summary>
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = ((Component)original).gameObject;
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
 			List<MonoBehaviour> originals = new List<MonoBehaviour>();
 			CopyHierarchy(source, null, copies, originals);
