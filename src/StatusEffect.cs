@@ -313,10 +313,12 @@ public class StatusEffect : Effect
 	
 	public override void Refresh () 
 	{
-		// Restarts duration and tick count, then runs entry again as if newly applied.
+		// Restarts duration, tick count and grown tick values, then runs entry again as if newly
+		// applied.
 		this.timerDuration = 0;
 		this.ticksDone = 0;
 		this.timerTick = 0;
+		this.ResetTemporaryTickEffectsNumber();
 		
 		this.OnEntry();
 	}

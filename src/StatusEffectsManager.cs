@@ -43,9 +43,8 @@ public class StatusEffectsManager : MonoBehaviour
 			}
 			@lock = false;
 		}
-		if (Input.GetKeyDown(KeyCode.P))
+		if (Input.GetKeyDown(KeyCode.P) && statusEffects.Count > 0)
 		{
-			// Throws when the list is empty, since index 0 is read without a count check.
 			statusEffects[0].Purge();
 		}
 	}

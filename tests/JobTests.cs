@@ -94,11 +94,20 @@ public class JobTests : SceneTest
 		ExampleScene.Wait(1);
 		Apply("Slow");
 		Assert.Equal(0, slow.timerDuration);
+		// A refresh starts grown tick values again from their set value.
+		StatusEffect frost = Apply("Frost");
+		frost.refreshable = true;
+		ExampleScene.Wait(2.1f);
+		Apply("Frost");
+		Assert.Equal(6 * 0.5 - 1, attributes.moveSpeed);
 	}
 
 	[Fact]
 	public void PurgeRemovesTheFirstEffect()
 	{
+		Input.Press(KeyCode.P);
+		PlayerLoop.RunFrame(ExampleScene.FrameLength);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Apply("Curse");
 		StatusEffect slow = Apply("Slow");
 		Input.Press(KeyCode.P);
