@@ -52,8 +52,6 @@ public class StatusEffect : Effect
 	
 	public override void Awake () 
 	{
-		StatusEffect it = this;
-		
 		currentStacks = 1;
 		// Child effects belong to their parent and are only destroyable once FreeChildren releases
 		// them.
@@ -61,17 +59,17 @@ public class StatusEffect : Effect
 		
 		//calculates tick delay in case it is being used
 		if(useTicks && !IsPermanent())
-			it.CalculateTickDelay();
+			this.CalculateTickDelay();
 		
 		
 		//validates part of effects and theirs modes
 		//it avoids errors and wrong effects
-		it.ValidateEffectsNumber();
-		it.ValidateEffectsBoolean();
-		it.ValidateStatusEffects();
+		this.ValidateEffectsNumber();
+		this.ValidateEffectsBoolean();
+		this.ValidateStatusEffects();
 		
-		it.InitializeLists();
-		it.InitializeBooleans();
+		this.InitializeLists();
+		this.InitializeBooleans();
 	}
 	
 	private void InitializeLists()
@@ -146,12 +144,9 @@ public class StatusEffect : Effect
 	
 	private void ValidateStatusEffects()
 	{
-		List<StatusEffect> tempList = new List<StatusEffect>();
-		tempList = this.GetStatusEffects();
-		
 		//validates SE child
 		
-		foreach(StatusEffect effect in tempList)
+		foreach(StatusEffect effect in this.GetStatusEffects())
 		{
 			//bad gambiarra since the base behaviour of selected SE is invalid
 			effect.Validate(true);
@@ -180,15 +175,13 @@ public class StatusEffect : Effect
 	
 	public override void OnEntry () 
 	{
-		StatusEffect it = this;
-		
 		//in case some EN was found in PERMANENT class from SE, apply
 		if(this.hasPermanentENs)
-			it.ApplyPermanentEffectsNumber(ApplyMode.ENTRY);
+			this.ApplyPermanentEffectsNumber(ApplyMode.ENTRY);
 				
 		//in case some SE was found apply
 		if(this.hasValidSEs)
-			it.SendStatusEffectsToManager(ApplyMode.ENTRY);
+			this.SendStatusEffectsToManager(ApplyMode.ENTRY);
 			
 		//applies EN in case it was not presented when permanent EN was applied
 		if(this.hasValidTemporaryENs && !Boo.Lang.Runtime.RuntimeServices.ToBool(this.reappliedTemporaryEN))
@@ -210,13 +203,11 @@ public class StatusEffect : Effect
 	
 	public override void OnLeave () 
 	{
-		StatusEffect it = this;
-		
 		if(this.hasPermanentENs)
-			it.ApplyPermanentEffectsNumber(ApplyMode.LEAVE);
+			this.ApplyPermanentEffectsNumber(ApplyMode.LEAVE);
 		
 		if(this.hasValidSEs)
-			it.SendStatusEffectsToManager(ApplyMode.LEAVE);
+			this.SendStatusEffectsToManager(ApplyMode.LEAVE);
 		
 		//in case it uses Ticks, apply tick when leaves
 		if(this.useTicks)
@@ -261,17 +252,15 @@ public class StatusEffect : Effect
 	
 	public override void Tick () 
 	{
-		StatusEffect it = this;
-		
 		// Counted before applying, so the check below sees the tick just made; the last tick does
 		// not reapply temporary ENs.
 		this.ticksDone += 1;
 		
 		if(this.hasPermanentENs)
-			it.ApplyPermanentEffectsNumber(ApplyMode.TICK);
+			this.ApplyPermanentEffectsNumber(ApplyMode.TICK);
 		
 		if(this.hasValidSEs)
-			it.SendStatusEffectsToManager(ApplyMode.TICK);
+			this.SendStatusEffectsToManager(ApplyMode.TICK);
 		
 		if(this.hasValidTemporaryENs)
 		if(this.ticksDone < this.totalTicks || this.IsPermanent())
@@ -280,13 +269,11 @@ public class StatusEffect : Effect
 		
 		// Tick-mode temporary ENs grow after every tick, so each later reapply uses the larger
 		// value.
-		it.IncreaseTemporaryTickEffectsNumber();
+		this.IncreaseTemporaryTickEffectsNumber();
 	}
 	
 	public override void Stack () 
 	{
-		StatusEffect it = this;
-		
 		//some little verification to avoid super high stack
 		int tempCurrentStacks = this.currentStacks;
 	
@@ -299,11 +286,11 @@ public class StatusEffect : Effect
 		//in case the SE was stacked actually (aka is able to stack) apply the stacking on EN classes
 		if(this.currentStacks - tempCurrentStacks > 0)
 		{
-			it.StackEffectsNumber();
+			this.StackEffectsNumber();
 			
 			//PERMANENT EN will also need to be re-applied to keep track on values
 			if(this.hasPermanentENs)
-				it.ApplyPermanentEffectsNumber(ApplyMode.ENTRY);
+				this.ApplyPermanentEffectsNumber(ApplyMode.ENTRY);
 			
 			//re-apply all temporary EN
 			if(this.hasValidTemporaryENs)
@@ -331,9 +318,7 @@ public class StatusEffect : Effect
 	
 	public override void Purge () 
 	{
-		StatusEffect it = this;
-		
-		it.RemoveFromManager();
+		this.RemoveFromManager();
 	}
 	
 	public override void SetManager (StatusEffectsManager manager) 
@@ -438,13 +423,11 @@ public class StatusEffect : Effect
 	
 	private void RemoveFromManager()
 	{
-		StatusEffect it = this;
-		
 		// Removal runs as a coroutine on the manager, so OnRemoveFromManager and destruction may
 		// happen after this call returns.
 		this.StartCoroutine(manager.RemoveStatusEffect(this));
 		
-		it.FreeChildren();
+		this.FreeChildren();
 	}
 	
 	private void FreeChildren()
@@ -503,7 +486,7 @@ public class StatusEffect : Effect
 			
 			// Uses Unity's object truth test, so destroyed entries are skipped like nulls.
 			if(tempEN)
-				effects.Add((EffectNumber)effect);
+				effects.Add(tempEN);
 		}
 		
 		return effects;
@@ -519,7 +502,7 @@ public class StatusEffect : Effect
 			EffectBoolean tempEB = effect as EffectBoolean;
 			
 			if(tempEB)
-				effects.Add((EffectBoolean)effect);
+				effects.Add(tempEB);
 		}
 		
 		return effects;
@@ -527,7 +510,7 @@ public class StatusEffect : Effect
 	
 	public override List<StatusEffect> GetStatusEffects()
 	{
-		List<StatusEffect> Ses = new List<StatusEffect>();
+		List<StatusEffect> effects = new List<StatusEffect>();
 		
 		//checks all effects to store the SE childs
 		foreach(Effect effect in this.myEffects)
@@ -535,16 +518,14 @@ public class StatusEffect : Effect
 			StatusEffect tempSE = effect as StatusEffect;
 			
 			if(tempSE)
-				Ses.Add((StatusEffect)effect);
+				effects.Add(tempSE);
 		}
 		
-		return Ses;
+		return effects;
 	}
 	
 	public override List<AttrNumberType> GetUniqueAttrsNumberType()
 	{
-		StatusEffect it = this;
-		
 		//returns all unique types of EN over the SE
 		List<AttrNumberType> targets = new List<AttrNumberType>();
 		
@@ -554,7 +535,7 @@ public class StatusEffect : Effect
 		{
 			// Keeps first-seen order and drops repeats; a linear scan fits the small lists per
 			// effect.
-			if(!it.IsInList(effect.targetAttr, targets))
+			if(!this.IsInList(effect.targetAttr, targets))
 				targets.Add(effect.targetAttr);
 		}
 		

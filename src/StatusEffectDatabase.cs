@@ -36,15 +36,13 @@ public class StatusEffectDatabase : MonoBehaviour
 	
 	public virtual StatusEffect GetSE (string targetName) 
 	{
-		StatusEffectDatabase it = this;
-		
 		//returns a SE as a clone, may be from PREFAB or INSPECTOR setup
 		for(int i=0; i < SEs.Count; i++)
 		{
 			// Matches the GameObject name; the first match wins and no match gives null.
 			if(SEs[i].gameObject.name == targetName)
 			{
-				StatusEffect newSE = it.InstantiateSE(i);
+				StatusEffect newSE = this.InstantiateSE(i);
 				
 				return newSE;
 			}
