@@ -16,7 +16,7 @@ public class StatusEffectsManager : MonoBehaviour
 	/// Set while statusEffects is being iterated or changed, so add and remove wait a frame instead
 	/// of modifying the list during the Update loop.
 	/// </summary>
-	private bool @lock;
+	private bool locked;
 
 	private int instanceID;
 
@@ -34,14 +34,14 @@ public class StatusEffectsManager : MonoBehaviour
 
 	public void Update()
 	{
-		if (!@lock)
+		if (!locked)
 		{
-			@lock = true;
+			locked = true;
 			foreach (StatusEffect statusEffect in statusEffects)
 			{
 				statusEffect.OnFrame();
 			}
-			@lock = false;
+			locked = false;
 		}
 		if (Input.GetKeyDown(KeyCode.P) && statusEffects.Count > 0)
 		{
@@ -65,9 +65,9 @@ public class StatusEffectsManager : MonoBehaviour
 		// Duplicates are detected by ID only, so two different effect objects with the same ID
 		// count as one.
 		StatusEffect statusEffect = HasStatusEffectByID(newSE.GetID());
-		if ((bool)statusEffect)
+		if (statusEffect)
 		{
-			Debugger.instance.Log(base.gameObject, "Double SE");
+			Debugger.instance.Log(gameObject, "Double SE");
 			if (statusEffect.stackable)
 			{
 				statusEffect.Stack();
@@ -79,7 +79,7 @@ public class StatusEffectsManager : MonoBehaviour
 			}
 			// The incoming duplicate is destroyed whether or not it stacked or refreshed; only the
 			// existing instance stays in the list.
-			UnityEngine.Object.Destroy(newSE.gameObject);
+			Destroy(newSE.gameObject);
 		}
 		else
 		{
@@ -91,20 +91,20 @@ public class StatusEffectsManager : MonoBehaviour
 	{
 		// While locked, this waits one frame and starts a fresh coroutine, retrying until the lock
 		// is free.
-		if (@lock)
+		if (locked)
 		{
 			yield return null;
 			StartCoroutine(RemoveStatusEffect(deadSE));
 			yield break;
 		}
-		@lock = true;
+		locked = true;
 		bool reapplyEN = false;
 		bool reapplyEB = false;
 		for (int i = 0; i < statusEffects.Count; i++)
 		{
 			if (statusEffects[i].GetID() == deadSE.GetID())
 			{
-				Debugger.instance.Log(base.gameObject, (object)("Removed " + (object)deadSE));
+				Debugger.instance.Log(gameObject, "Removed " + deadSE);
 				onListRemove.Call(new object[] { deadSE });
 				reapplyEN = statusEffects[i].hasValidTemporaryENs;
 				reapplyEB = statusEffects[i].hasValidEBs;
@@ -114,7 +114,7 @@ public class StatusEffectsManager : MonoBehaviour
 			}
 		}
 		// The lock is released before reapplying, because reapplying reads the list again.
-		@lock = false;
+		locked = false;
 		if (reapplyEN)
 		{
 			// Only attribute kinds the removed effect touched are recalculated, so the others keep
@@ -134,17 +134,17 @@ public class StatusEffectsManager : MonoBehaviour
 
 	private IEnumerator AddStatusEffect(StatusEffect newSE)
 	{
-		if (@lock)
+		if (locked)
 		{
 			yield return null;
 			StartCoroutine(AddStatusEffect(newSE));
 			yield break;
 		}
-		@lock = true;
-		Debugger.instance.Log(base.gameObject, (object)("Added " + (object)newSE));
+		locked = true;
+		Debugger.instance.Log(gameObject, "Added " + newSE);
 		statusEffects.Add(newSE);
 		onListAdd.Call(new object[] { newSE });
-		@lock = false;
+		locked = false;
 		// SetManager and OnEntry run after the lock is released, so the effect is already in the
 		// list when it starts.
 		newSE.SetManager(this);
@@ -159,57 +159,57 @@ public class StatusEffectsManager : MonoBehaviour
 
 	public void ReapplyTemporaryEffectsNumber()
 	{
-		Debugger.instance.Log(base.gameObject, "Reapply Numbers");
-		List<EffectNumber> list = new List<EffectNumber>();
+		Debugger.instance.Log(gameObject, "Reapply Numbers");
+		List<EffectNumber> allEffectsNumber = new List<EffectNumber>();
 		foreach (StatusEffect statusEffect in statusEffects)
 		{
-			foreach (EffectNumber item in statusEffect.GetEffectsNumber())
+			foreach (EffectNumber effect in statusEffect.GetEffectsNumber())
 			{
-				list.Add(item);
+				allEffectsNumber.Add(effect);
 			}
 		}
-		List<EffectNumber> list2 = new List<EffectNumber>();
+		List<EffectNumber> effectsNumber = new List<EffectNumber>();
 		// Loops over every enum index, so each attribute type is recalculated, including those
 		// with no effects, which lets them reset to base.
 		for (int i = 0; i < Enum.GetValues(typeof(AttrNumberType)).Length; i++)
 		{
-			foreach (EffectNumber item2 in list)
+			foreach (EffectNumber effect in allEffectsNumber)
 			{
 				// Permanent, LEAVE-mode and invalid effects are left out; only live temporary
 				// modifiers feed the recalculation.
-				if ((int)item2.targetAttr == i && !item2.permanent && item2.mode != ApplyMode.LEAVE && item2.valid)
+				if ((int)effect.targetAttr == i && !effect.permanent && effect.mode != ApplyMode.LEAVE && effect.valid)
 				{
-					list2.Add(item2);
+					effectsNumber.Add(effect);
 				}
 			}
-			unitAttr.RecalculateAttrNumber((AttrNumberType)i, list2);
-			list2.Clear();
+			unitAttr.RecalculateAttrNumber((AttrNumberType)i, effectsNumber);
+			effectsNumber.Clear();
 		}
 	}
 
 	public void ReapplyTemporaryEffectsBoolean()
 	{
-		Debugger.instance.Log(base.gameObject, "Reapply Booleans");
-		List<EffectBoolean> list = new List<EffectBoolean>();
+		Debugger.instance.Log(gameObject, "Reapply Booleans");
+		List<EffectBoolean> allEffectsBoolean = new List<EffectBoolean>();
 		foreach (StatusEffect statusEffect in statusEffects)
 		{
-			foreach (EffectBoolean item in statusEffect.GetEffectsBoolean())
+			foreach (EffectBoolean effect in statusEffect.GetEffectsBoolean())
 			{
-				list.Add(item);
+				allEffectsBoolean.Add(effect);
 			}
 		}
-		List<EffectBoolean> list2 = new List<EffectBoolean>();
+		List<EffectBoolean> effectsBoolean = new List<EffectBoolean>();
 		for (int i = 0; i < Enum.GetValues(typeof(AttrBooleanType)).Length; i++)
 		{
-			foreach (EffectBoolean item2 in list)
+			foreach (EffectBoolean effect in allEffectsBoolean)
 			{
-				if ((int)item2.targetAttr == i)
+				if ((int)effect.targetAttr == i)
 				{
-					list2.Add(item2);
+					effectsBoolean.Add(effect);
 				}
 			}
-			unitAttr.RecalculateAttrBoolean((AttrBooleanType)i, list2);
-			list2.Clear();
+			unitAttr.RecalculateAttrBoolean((AttrBooleanType)i, effectsBoolean);
+			effectsBoolean.Clear();
 		}
 	}
 
