@@ -224,8 +224,4 @@ public class StatusEffectsManager : MonoBehaviour
 		}
 		return null;
 	}
-
-	public void Main()
-	{
-	}
 }

@@ -11,8 +11,4 @@ public class Unit : MonoBehaviour
     {
         Debugger.instance.Log(gameObject, "Stun " + active);
     }
-
-    public void Main()
-    {
-    }
 }

@@ -66,7 +66,7 @@ public class UnitAttributes : MonoBehaviour
 		AttrNumber attrNumber = GetAttrNumber(type);
 		// Skips the work when the attribute is already at base and no effects target it; a missing
 		// attribute type is ignored.
-		if (!(attrNumber == null) && (!attrNumber.IsBaseValue() || effectsNumber.Count != 0))
+		if (attrNumber != null && (!attrNumber.IsBaseValue() || effectsNumber.Count != 0))
 		{
 			if (effectsNumber.Count > 0)
 			{
@@ -85,7 +85,7 @@ public class UnitAttributes : MonoBehaviour
 	public void RecalculateAttrBoolean(AttrBooleanType type, List<EffectBoolean> effectsBoolean)
 	{
 		AttrBoolean attrBoolean = GetAttrBoolean(type);
-		if (!(attrBoolean == null) && (!attrBoolean.IsBaseValue() || effectsBoolean.Count != 0))
+		if (attrBoolean != null && (!attrBoolean.IsBaseValue() || effectsBoolean.Count != 0))
 		{
 			if (effectsBoolean.Count > 0)
 			{
@@ -102,7 +102,7 @@ public class UnitAttributes : MonoBehaviour
 	public void ModifyNumberPermanently(EffectNumber effect)
 	{
 		AttrNumber attrNumber = GetAttrNumber(effect.targetAttr);
-		if (!(attrNumber == null))
+		if (attrNumber != null)
 		{
 			attrNumber.ModifyPermanently(effect);
 		}
@@ -129,9 +129,5 @@ public class UnitAttributes : MonoBehaviour
 			// Unit is told about every stun recalculation, even when the value did not change.
 			unit.OnStun(stun);
 		}
-	}
-
-	public void Main()
-	{
 	}
 }
