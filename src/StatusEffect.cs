@@ -338,7 +338,7 @@ public class StatusEffect : Effect
 	{
 		bool valid = false;
 		
-		//checks all effects number and check which ones needs to be applied by NativeUnitAttributes
+		//checks all effects number and check which ones needs to be applied by UnitAttributes
 		foreach(EffectNumber effect in this.permanentENs)
 		if(effect.mode == mode)
 		{
